@@ -408,8 +408,8 @@ namespace PRITATOR
             {
                 // The resolved path must stay inside the program folder, so a name containing ".."
                 // or a rooted path is rejected before anything is deleted or written.
-                string caminhoArquivo = Path.GetFullPath(@"C:\Dorvetix IWC-107\" + LNome.Text + ".iwc");
-                if (!caminhoArquivo.StartsWith(@"C:\Dorvetix IWC-107\", StringComparison.OrdinalIgnoreCase))
+                string caminhoArquivo = Path.GetFullPath(Path.Combine(@"C:\Dorvetix IWC-107", LNome.Text + ".iwc"));
+                if (!caminhoArquivo.StartsWith(Path.GetFullPath(@"C:\Dorvetix IWC-107") + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     throw new IOException("Nome de arquivo inválido: " + LNome.Text);
                 }
