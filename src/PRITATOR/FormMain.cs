@@ -281,6 +281,8 @@ namespace PRITATOR
                 pack_size = 0;
             }
 
+            // Descarta o que foi recebido antes do cancelamento
+            DataFile = String.Empty;
             BTRelatorio.Enabled = true;
             BTCancela.Visible = false;
             BTCancela.Enabled = false;
@@ -504,6 +506,7 @@ namespace PRITATOR
                         LStatus.Text = "Aguardando o tamanho...";
                         Device.SendCommandMessage(55);
                         WaitSize = true;
+                        ErrorChecksum = false;
 
                         StateOnOff = 5;
                     }

@@ -98,5 +98,53 @@ namespace IWC_107_DATALOGX.Tests
                 Assert.False(File.Exists(fora));
             }
         }
+
+        [Fact]
+        public void Cancela_DuranteATransferencia_NadaSalvoEOProximoRecebido()
+        {
+            using (var programa = new Programa())
+            {
+                string cancelado = Path.Combine(Programa.Pasta, "CANCELADO.iwc");
+                File.Delete(cancelado);
+                programa.Grava(Log("CANCELADO", 100));
+                Programa.Espera(() => programa.Status == "Transferindo... ");
+
+                programa.Controle<Button>("BTCancela").PerformClick();
+                Programa.Espera(() => !programa.Form.Device.IsDeviceConnected);
+                Assert.False(programa.Controle<Button>("BTCancela").Visible);
+                Assert.True(programa.Controle<Button>("BTRelatorio").Enabled);
+
+                programa.Recebe("DEPOIS", Log("DEPOIS", 2));
+                Assert.Equal("DEPOIS", programa.Controle<Label>("LNome").Text);
+                Assert.False(File.Exists(cancelado));
+            }
+        }
+
+        [Fact]
+        public void ChecksumErrado_RecusaATransferenciaEODepoisERecebido()
+        {
+            using (var programa = new Programa())
+            {
+                // O report errado chega ao DeviceDataReceived no lugar da resposta do aparelho
+                Action<byte[]> recebe = (Action<byte[]>)Delegate.CreateDelegate(typeof(Action<byte[]>), programa.Form,
+                    typeof(PRITATOR.FormMain).GetMethod("DeviceDataReceived", BindingFlags.NonPublic | BindingFlags.Instance));
+                programa.Form.Device.DataReceived -= recebe;
+                programa.Grava(Log("ERRADO", 2));
+                Programa.Espera(() => programa.Status == "Aguardando o tamanho...");
+
+                var report = new byte[65];
+                report[3] = 100;
+                recebe(report);
+
+                Assert.Equal("ERRO: CHECKSUM " + (100 + 61 * 0xAA) + "|0", programa.Mensagens.Single());
+                Programa.Espera(() => !programa.Form.Device.IsDeviceConnected);
+                Assert.Equal("Aguardando o tamanho...", programa.Status);
+
+                programa.Form.Device.DataReceived += recebe;
+                programa.Controle<Button>("BTCancela").PerformClick();
+                Assert.Equal("Comunicação cancelada... Para reiniciar pressione UPLOAD no WeldChecker", programa.Status);
+                programa.Recebe("CERTO", Log("CERTO", 2));
+            }
+        }
     }
 }
