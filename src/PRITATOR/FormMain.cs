@@ -71,7 +71,7 @@ namespace PRITATOR
         /// </summary>
         private void DeviceDataReceived(Byte[] data)
         {
-            // Packets are only processed in state 5, set after the size request is sent; data
+            // Packets are only processed in state 5, set just before the size request is sent; data
             // arriving in any other state is dropped.
             if (StateOnOff == 5)
             {
@@ -119,9 +119,8 @@ namespace PRITATOR
                     // Não bate, Erro!
                     MessageBox.Show("ERRO: CHECKSUM " + calc_checksum.ToString() + "|" + rcv_checksum.ToString());
                     ErrorChecksum = true;
-                    // A bad checksum is routed through the size handler, which only acts while
-                    // WaitSize is set; during package transfer a bad packet is reported and then
-                    // ignored, with no reply sent to the device.
+                    // A bad checksum is routed through the size handler, which refuses the transfer
+                    // (50), both for the size reply and for a packet during the transfer.
                     ResultSize(data);
                 }
                 else
@@ -242,8 +241,8 @@ namespace PRITATOR
 
         private void RotinaFimUSB()
         {
-            // Only resets after a completed transfer (state 4); disconnects in other states leave
-            // the state unchanged.
+            // Only resets after a completed or refused transfer (state 4); disconnects in other
+            // states leave the state unchanged.
             if (StateOnOff == 4)
             {
                 // Reinicia programa
@@ -281,8 +280,6 @@ namespace PRITATOR
                 pack_size = 0;
             }
 
-            // Descarta o que foi recebido antes do cancelamento
-            DataFile = String.Empty;
             BTRelatorio.Enabled = true;
             BTCancela.Visible = false;
             BTCancela.Enabled = false;
@@ -330,11 +327,12 @@ namespace PRITATOR
 
         private void RotinaInicializaTransferencia(Byte[] dt)
         {
-            if (WaitSize == true)
+            if (WaitSize == true || ErrorChecksum)
             {
                 if (ErrorChecksum)
                 {
                     Device.SendCommandMessage(50);
+                    StateOnOff = 4;
                     RotinaFimUSB();
                 }
                 else
@@ -362,6 +360,8 @@ namespace PRITATOR
                     ProgressData.Step = 64;
                     WaitSize = false;
                     LStatus.Text = "Iniciando a transferencia... ";
+                    // Descarta o que sobrou de uma transferência cancelada ou recusada
+                    DataFile = String.Empty;
                     EndData = false;
                     WaitPackage = true;
                     Device.SendCommandMessage(52);
@@ -432,9 +432,13 @@ namespace PRITATOR
             catch (Exception exc)
             {
                 MessageBox.Show(exc.Message);
-                // On a save error the state is still 6, so this call does nothing; the lines below
-                // then report completion and set state 4 anyway.
+                // Não salvou: recusa a transferência (50) em vez de informar o fim (54)
+                Device.SendCommandMessage(50);
+                BTCancela.Visible = false;
+                BTCancela.Enabled = false;
+                StateOnOff = 4;
                 RotinaFimUSB();
+                return;
             }
 
             ProgressData.Value = lines.Length;
@@ -504,11 +508,11 @@ namespace PRITATOR
                     {
                         // Se StateOnOff = 3 ~> Pergunta tamanho
                         LStatus.Text = "Aguardando o tamanho...";
-                        Device.SendCommandMessage(55);
                         WaitSize = true;
                         ErrorChecksum = false;
 
                         StateOnOff = 5;
+                        Device.SendCommandMessage(55);
                     }
                 }
             }

@@ -125,25 +125,35 @@ namespace IWC_107_DATALOGX.Tests
         {
             using (var programa = new Programa())
             {
-                // O report errado chega ao DeviceDataReceived no lugar da resposta do aparelho
+                // Os reports do aparelho passam pela thread do teste, e o escolhido chega com o checksum errado
+                int errado = 0, reports = 0;
                 Action<byte[]> recebe = (Action<byte[]>)Delegate.CreateDelegate(typeof(Action<byte[]>), programa.Form,
                     typeof(PRITATOR.FormMain).GetMethod("DeviceDataReceived", BindingFlags.NonPublic | BindingFlags.Instance));
                 programa.Form.Device.DataReceived -= recebe;
-                programa.Grava(Log("ERRADO", 2));
-                Programa.Espera(() => programa.Status == "Aguardando o tamanho...");
+                programa.Form.Device.DataReceived += report =>
+                {
+                    if (++reports == errado)
+                    {
+                        report[2] ^= 1;
+                    }
+                    programa.Form.BeginInvoke(recebe, report);
+                };
 
-                var report = new byte[65];
-                report[3] = 100;
-                recebe(report);
+                // No tamanho (report 1) e num pacote no meio da transferencia (report 2)
+                foreach (int n in new[] { 1, 2 })
+                {
+                    programa.Mensagens.Clear();
+                    reports = 0;
+                    errado = n;
+                    programa.Grava(Log("ERRADO" + n, 3));
+                    Programa.Espera(() => programa.Mensagens.Count == 1 && programa.Status == "Pressione UPLOAD no WeldChecker");
+                    Assert.StartsWith("ERRO: CHECKSUM ", programa.Mensagens.Single());
+                    Assert.False(programa.Form.Device.IsDeviceConnected);
+                    Assert.False(File.Exists(Path.Combine(Programa.Pasta, "ERRADO" + n + ".iwc")));
 
-                Assert.Equal("ERRO: CHECKSUM " + (100 + 61 * 0xAA) + "|0", programa.Mensagens.Single());
-                Programa.Espera(() => !programa.Form.Device.IsDeviceConnected);
-                Assert.Equal("Aguardando o tamanho...", programa.Status);
-
-                programa.Form.Device.DataReceived += recebe;
-                programa.Controle<Button>("BTCancela").PerformClick();
-                Assert.Equal("Comunicação cancelada... Para reiniciar pressione UPLOAD no WeldChecker", programa.Status);
-                programa.Recebe("CERTO", Log("CERTO", 2));
+                    errado = 0;
+                    programa.Recebe("CERTO", Log("CERTO", 2));
+                }
             }
         }
     }
