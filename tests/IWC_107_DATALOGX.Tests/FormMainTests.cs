@@ -127,6 +127,7 @@ namespace IWC_107_DATALOGX.Tests
             {
                 // Os reports do aparelho passam pela thread do teste, e o escolhido chega com o checksum errado
                 int errado = 0, reports = 0;
+                string mensagem = null;
                 Action<byte[]> recebe = (Action<byte[]>)Delegate.CreateDelegate(typeof(Action<byte[]>), programa.Form,
                     typeof(PRITATOR.FormMain).GetMethod("DeviceDataReceived", BindingFlags.NonPublic | BindingFlags.Instance));
                 programa.Form.Device.DataReceived -= recebe;
@@ -135,6 +136,8 @@ namespace IWC_107_DATALOGX.Tests
                     if (++reports == errado)
                     {
                         report[2] ^= 1;
+                        int recebido = report[1] * 0x100 + report[2];
+                        mensagem = "ERRO: CHECKSUM " + (0xFFFF - (recebido ^ 1)) + "|" + recebido;
                     }
                     programa.Form.BeginInvoke(recebe, report);
                 };
@@ -147,7 +150,7 @@ namespace IWC_107_DATALOGX.Tests
                     errado = n;
                     programa.Grava(Log("ERRADO" + n, 3));
                     Programa.Espera(() => programa.Mensagens.Count == 1 && programa.Status == "Pressione UPLOAD no WeldChecker");
-                    Assert.StartsWith("ERRO: CHECKSUM ", programa.Mensagens.Single());
+                    Assert.Equal(mensagem, programa.Mensagens.Single());
                     Assert.False(programa.Form.Device.IsDeviceConnected);
                     Assert.False(File.Exists(Path.Combine(Programa.Pasta, "ERRADO" + n + ".iwc")));
 
